@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
+using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using b;
@@ -37,10 +38,10 @@ internal unsafe partial class Module1
     internal static ulong __exit_list_size_app_domain;
 
     [FixedAddressValueType]
-    internal static delegate*<void>* __onexitbegin_app_domain;
+    internal static void** __onexitbegin_app_domain;
 
     [FixedAddressValueType]
-    internal static delegate*<void>* __onexitend_app_domain;
+    internal static void** __onexitend_app_domain;
 
     /// <summary>
     /// lockCount and lockHandle are touched only through the acquire and release helpers below.
@@ -72,382 +73,382 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void* @new(ulong p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int __CxxQueryExceptionSize();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int __CxxDetectRethrow(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int WSAStartup(ushort p0, WSAData* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint inet_addr(sbyte* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void EnterCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static ushort htons(ushort p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void __CxxUnregisterExceptionObject(void* p0, int p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void delete(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int MultiByteToWideChar(uint p0, uint p1, sbyte* p2, int p3, char* p4, int p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void releaseArray(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static _iobuf* fopen(sbyte* p0, sbyte* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static sbyte* fgets(sbyte* p0, int p1, _iobuf* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void LeaveCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int __CxxRegisterExceptionObject(void* p0, void* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void* memmove(void* p0, void* p1, ulong p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void raiseLengthError(sbyte* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void raiseRangeError(sbyte* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static std.exception* constructException(std.exception* p0, std.exception* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static std.exception* constructException(std.exception* p0, sbyte** p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void destroyException(std.exception* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static char* _wcsdup(char* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static long _time64(long* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int CloseHandle(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int ioctlsocket(ulong p0, int p1, uint* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int fclose(_iobuf* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int connect(ulong p0, sockaddr* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int recvfrom(ulong p0, sbyte* p1, int p2, int p3, sockaddr* p4, int* p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void GetSystemInfo(_SYSTEM_INFO* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint ntohl(uint p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint htonl(uint p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static ulong WSASocketW(int p0, int p1, int p2, _WSAPROTOCOL_INFOW* p3, uint p4, uint p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int select(int p0, fd_set* p1, fd_set* p2, fd_set* p3, timeval* p4);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int WSAGetLastError();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static ushort ntohs(ushort p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint GetCurrentDirectoryW(uint p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint GetModuleFileNameW(HINSTANCE__* p0, char* p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int GetExitCodeProcess(void* p0, uint* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int setsockopt(ulong p0, int p1, int p2, sbyte* p3, int p4);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int sendto(ulong p0, sbyte* p1, int p2, int p3, sockaddr* p4, int p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int WSACleanup();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int recv(ulong p0, sbyte* p1, int p2, int p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int bind(ulong p0, sockaddr* p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static char* _wcslwr(char* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void Sleep(uint p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static _iobuf* _wfopen(char* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int closesocket(ulong p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint WaitForSingleObject(void* p0, uint p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int _wcsnicmp(char* p0, char* p1, ulong p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int send(ulong p0, sbyte* p1, int p2, int p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void free(void* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("USER32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int MessageBoxW(HWND__* p0, char* p1, char* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int CreateProcessW(char* p0, char* p1, _SECURITY_ATTRIBUTES* p2, _SECURITY_ATTRIBUTES* p3, int p4, uint p5, void* p6, char* p7, _STARTUPINFOW* p8, _PROCESS_INFORMATION* p9);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int strncmp(sbyte* p0, sbyte* p1, ulong p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int _wcsicmp(char* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void orphanAll(std._Container_base0* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("WS2_32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int gethostname(sbyte* p0, int p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int CreatePipe(void** p0, void** p1, _SECURITY_ATTRIBUTES* p2, uint p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int memcpy_s(void* p0, ulong p1, void* p2, ulong p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int ReadFile(void* p0, void* p1, uint p2, uint* p3, _OVERLAPPED* p4);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static char* wcsstr(char* p0, char* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int CreateProcessA(sbyte* p0, sbyte* p1, _SECURITY_ATTRIBUTES* p2, _SECURITY_ATTRIBUTES* p3, int p4, uint p5, void* p6, sbyte* p7, _STARTUPINFOA* p8, _PROCESS_INFORMATION* p9);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static sbyte* strncpy(sbyte* p0, sbyte* p1, ulong p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void* memchr(void* p0, int p1, ulong p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint GetTickCount();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void OutputDebugStringW(char* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static sbyte* strstr(sbyte* p0, sbyte* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int SetHandleInformation(void* p0, uint p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int PeekNamedPipe(void* p0, void* p1, uint p2, uint* p3, uint* p4, uint* p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("KERNEL32.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static uint GetEnvironmentVariableW(char* p0, char* p1, uint p2);
 
     [SuppressUnmanagedCodeSecurity]
@@ -456,7 +457,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void _amsg_exit(int p0);
 
     [SuppressUnmanagedCodeSecurity]
@@ -465,17 +466,17 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void _cexit();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, EntryPoint="", ExactSpelling=false, SetLastError=true)]
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, ExactSpelling=false, SetLastError=true)]
     internal extern static void terminate();
 
     /// <summary>
@@ -1082,7 +1083,7 @@ internal unsafe partial class Module1
         // The handle starts out with a null target. setMessage later retargets it without
         // reallocating, so one handle serves every message.
         handle = ((nint)GCHandle.Alloc(((object)null)));
-        (*((long*)t)) = (long)handle.ToPointer();
+        (*((long*)t)) = (long)handle;
         t1 = t;
         return t1;
     }
@@ -1239,7 +1240,7 @@ internal unsafe partial class Module1
             // Same 256-byte allocation as _initatexit_app_domain, and its begin pointer is kept
             // encoded in the same way.
             allocation = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
-            Module1.uj = ((delegate*<void>*)Module1.EncodePointer(allocation.ToPointer()));
+            Module1.uj = ((void**)Module1.EncodePointer(allocation.ToPointer()));
             Module1.uk = Module1.uj;
             Module1.ui = 32;
             result = 1;
@@ -1263,7 +1264,7 @@ internal unsafe partial class Module1
             // The begin pointer is stored in its EncodePointer form and has to go through
             // DecodePointer before it is used as an address. The end pointer copies that same
             // encoded value, so begin equal to end means the list is empty.
-            Module1.__onexitbegin_app_domain = ((delegate*<void>*)Module1.EncodePointer(allocation.ToPointer()));
+            Module1.__onexitbegin_app_domain = ((void**)Module1.EncodePointer(allocation.ToPointer()));
             Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
             Module1.__exit_list_size_app_domain = 32;
         }
