@@ -1245,6 +1245,7 @@ internal unsafe partial class Module1
             Module1.ui = 32;
             result = 1;
         }
+        Module1.leaveLock();
         return result;
     }
 
@@ -1268,6 +1269,7 @@ internal unsafe partial class Module1
             Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
             Module1.__exit_list_size_app_domain = 32;
         }
+        Module1.leaveLock();
         // Returns 1 even when the lock check fails, and in that case nothing is allocated or
         // assigned.
         return 1;
