@@ -830,7 +830,7 @@ internal unsafe partial class Module1
     {
         // The message states the nested case. The primary failure goes in as the inner exception,
         // and nestedException may be null.
-        throw new ModuleLoadExceptionHandlerException((("A nested exception occurred after the primary exception that caused the C++ m" + "odule to fail to load.\n")), innerException, nestedException);
+        throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
     internal static void throwModuleLoadException(string errorMessage)
@@ -920,7 +920,7 @@ internal unsafe partial class Module1
     internal static void initializeDefaultAppDomain(LanguageSupport* t)
     {
         // Set before afm runs, so a throw from it reports this stage.
-        Module1.setMessage((dv*)t, (("The C++ module failed to load while attempting to initiali" + "ze the default appdomain.\n")));
+        Module1.setMessage((dv*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         Module1.afm();
     }
 
@@ -929,7 +929,7 @@ internal unsafe partial class Module1
     internal static void registerForUnloadEvents(LanguageSupport* t)
     {
         // Set before registering, so a throw from the registration reports this stage.
-        Module1.setMessage((dv*)t, (("The C++ module failed to load during registration for the " + "unload events.\n")));
+        Module1.setMessage((dv*)t, "The C++ module failed to load during registration for the unload events.\n");
         Module1.registerModuleUninitializer(new System.EventHandler(Module1.onDomainUnload));
     }
 
@@ -1044,7 +1044,7 @@ internal unsafe partial class Module1
             // registerForUnloadEvents overwrite it with their own text, so whichever stage throws,
             // getMessage returns the text of the last stage reached and the ModuleLoadException
             // names it.
-            Module1.setMessage((dv*)t, (("The C++ module failed to load.\n")));
+            Module1.setMessage((dv*)t, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
