@@ -1228,13 +1228,11 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static int _initatexit_m()
     {
-        bool fSingleThreaded;
         int result;
-        fSingleThreaded = true;
         result = 0;
         // tryAcquireLock reports whether a lock object exists after acquiring. Allocation happens
         // only when that is true, and the method returns 1 only on that path and 0 otherwise.
-        if ((Module1.tryAcquireLock() == fSingleThreaded))
+        if (Module1.tryAcquireLock())
         {
             System.IntPtr allocation;
             // Same 256-byte allocation as _initatexit_app_domain, and its begin pointer is kept
@@ -1253,9 +1251,7 @@ internal unsafe partial class Module1
     [SecurityCritical]
     internal static int _initatexit_app_domain()
     {
-        bool fSingleThreaded;
-        fSingleThreaded = true;
-        if ((Module1.tryAcquireLock() == fSingleThreaded))
+        if (Module1.tryAcquireLock())
         {
             System.IntPtr allocation;
             // 256 bytes hold 32 entries of 8 bytes, the pointer size this file assumes where it
