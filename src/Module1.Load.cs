@@ -49,10 +49,10 @@ internal unsafe partial class Module1
     /// so they stay at that value.
     /// </summary>
     [FixedAddressValueType]
-    internal static uint __native_dllmain_reason = 4294967295u;
+    internal static uint __native_dllmain_reason = uint.MaxValue;
 
     [FixedAddressValueType]
-    internal static uint __native_vcclrit_reason = 4294967295u;
+    internal static uint __native_vcclrit_reason = uint.MaxValue;
 
     /// <summary>
     /// The module's start: the first use of Module1 loads it, as loading the library does.

@@ -808,14 +808,14 @@ internal unsafe partial class Module1
     internal static bool isDllMainStateSafe()
     {
         bool result;
-        // 4294967295u is uint.MaxValue, with all 32 bits set. The result is false only when
+        // uint.MaxValue has all 32 bits set. The result is false only when
         // __native_vcclrit_reason equals that value and __native_dllmain_reason is 0 or 1. Every
         // other combination returns true.
-        if (Module1.__native_dllmain_reason == 4294967295u)
+        if (Module1.__native_dllmain_reason == uint.MaxValue)
         {
             result = true;
         }
-        else if (Module1.__native_vcclrit_reason != 4294967295u)
+        else if (Module1.__native_vcclrit_reason != uint.MaxValue)
         {
             result = true;
         }
@@ -853,7 +853,7 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static int keepAliveCallback(void* cookie)
     {
-        System.GC.KeepAlive(0x7fffffff);
+        System.GC.KeepAlive(int.MaxValue);
         // Always returns 0. The KeepAlive call keeps no other object reachable.
         return 0;
     }
