@@ -491,7 +491,7 @@ internal unsafe partial class Module1
     {
         // _Count is a number of chars and memmove takes bytes, so it is doubled: 10 chars move 20
         // bytes. memmove copes with overlapping ranges.
-        return ((char*)Module1.memmove((void*)_First1, (void*)_First2, (_Count * (ulong)2)));
+        return ((char*)Module1.memmove((void*)_First1, (void*)_First2, (_Count * 2)));
     }
 
     internal static int textureCookerDefaultA(FConsoleTextureCooker* t, uint p1, uint p2, uint p3, uint p4, uint p5)
@@ -1005,7 +1005,7 @@ internal unsafe partial class Module1
         }
         catch
         {
-            Module1.throwNestedModuleLoadException(innerException, ((System.Exception)null));
+            Module1.throwNestedModuleLoadException(innerException, null);
         }
     }
 
@@ -1070,7 +1070,7 @@ internal unsafe partial class Module1
             {
                 Module1.cleanupAfterFailure(t, null);
             }
-            Module1.throwModuleLoadException(Module1.getMessage((dv*)t), ((System.Exception)null));
+            Module1.throwModuleLoadException(Module1.getMessage((dv*)t), null);
         }
     }
 
@@ -1082,7 +1082,7 @@ internal unsafe partial class Module1
         nint handle;
         // The handle starts out with a null target. setMessage later retargets it without
         // reallocating, so one handle serves every message.
-        handle = ((nint)GCHandle.Alloc(((object)null)));
+        handle = ((nint)GCHandle.Alloc(null));
         (*((long*)t)) = (long)handle;
         t1 = t;
         return t1;
@@ -1113,7 +1113,7 @@ internal unsafe partial class Module1
         gCHandle = ((GCHandle)handle);
         // Replaces the handle's target in place. The previous message becomes unreachable through
         // t.
-        gCHandle.Target = ((object)errorMessage);
+        gCHandle.Target = errorMessage;
         t1 = t;
         return t1;
     }
@@ -1142,7 +1142,7 @@ internal unsafe partial class Module1
         {
             nint p;
             p = new System.IntPtr(Module1.lockHandle);
-            result = ((System.ValueType)(GCHandle.FromIntPtr(p)));
+            result = GCHandle.FromIntPtr(p);
         }
         else
         {
@@ -1157,7 +1157,7 @@ internal unsafe partial class Module1
     {
         // lockHandle is cleared before agq runs, so no earlier handle value survives the
         // replacement.
-        Module1.lockHandle = (void*)0;
+        Module1.lockHandle = null;
         Module1.agq(value);
     }
 
