@@ -999,9 +999,9 @@ internal unsafe partial class Module1
                 Module1.agd();
             }
         }
-        catch (System.Exception __unnamed00)
+        catch (System.Exception nestedException)
         {
-            Module1.throwNestedModuleLoadException(innerException, __unnamed00);
+            Module1.throwNestedModuleLoadException(innerException, nestedException);
         }
         catch
         {
